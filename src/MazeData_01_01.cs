@@ -28,7 +28,7 @@ public class MazeData_01_01 : MonoBehaviour
 		mazeHeader.patrolPositions[3] = new Vector2(4,3);
 		mazeHeader.patrolPositions[4] = new Vector2(3,3);
 		mazeHeader.patrolPositions[5] = new Vector2(3,2);
-		mazeHeader.patrolStyle = PatrolStyles.PingPong;
+		mazeHeader.patrolStyle = MazeData_Header.PatrolStyle.PINGPONG;
 		
 		mazeHeader.FinishInitialization();
 	}

@@ -511,3 +511,15 @@ public class PrisonerManager : MonoBehaviour {
 		}
 	}
 }
+
+public struct PrisonerData
+{
+	public	float		distanceAhead;
+	public	float		runSpeed;
+	public	bool		escaped;
+	public	bool		captured;
+	public	bool		announced;
+	public	Vector2		gridLocation;
+	public	Vector2		targetGridLocation;
+	public	Vector2		drawLocation;
+}

@@ -241,3 +241,25 @@ public class TrailManager : MonoBehaviour {
 		}
 	}
 }
+
+// The shapes are the sprite numbers that the callers pass as 1, 2 and 3.
+public enum TrailStyles
+{
+	Straight	= 1,
+	Rightangle	= 2,
+	Corner		= 3,
+	Player,
+	Prisoner,
+	Patrol
+}
+
+public struct TrailData
+{
+	public	Vector2			location;
+	public	TrailStyles		style;
+	public	float			h_offset;
+	public	float			v_offset;
+	public	int				h_flip;
+	public	int				v_flip;
+	public	float			timer;
+}

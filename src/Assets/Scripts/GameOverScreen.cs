@@ -122,28 +122,28 @@ public class GameOverScreen : MonoBehaviour
         // -----------------------------------------------------------
         GoAnimations = new AnimatedRect[5];
         
-        GoAnimations[0].SourceRect = new Rect(0, 64, 256, 960).ToUVRect(1024.0f);
+        GoAnimations[0].SourceRect = MobileHelper.ToUVRect(new Rect(0, 64, 256, 960), 1024.0f);
         GoAnimations[0].Size = new Vector2(fullScreenAspect.width * 0.4f, fullScreenAspect.height);
         GoAnimations[0].Start = new Vector2(fullScreenAspect.x, 0 - fullScreenAspect.height);
         GoAnimations[0].Target = new Vector2(fullScreenAspect.x, fullScreenAspect.y);
         GoAnimations[0].startTimeDelay = 0f;
         GoAnimations[0].startMoveTimer = 0.25f;
 
-        GoAnimations[1].SourceRect = new Rect(256, 64, 384, 960).ToUVRect(1024.0f);
+        GoAnimations[1].SourceRect = MobileHelper.ToUVRect(new Rect(256, 64, 384, 960), 1024.0f);
         GoAnimations[1].Size = new Vector2(fullScreenAspect.width - GoAnimations[0].Size.x, fullScreenAspect.height);
         GoAnimations[1].Start = new Vector2(Screen.width, fullScreenAspect.y);
         GoAnimations[1].Target = new Vector2(GoAnimations[0].Start.x + GoAnimations[0].Size.x, fullScreenAspect.y);
         GoAnimations[1].startTimeDelay = 0f;
         GoAnimations[1].startMoveTimer = 0.25f;
 
-        GoAnimations[2].SourceRect = new Rect(719, 368, 261, 90).ToUVRect(1024.0f);
+        GoAnimations[2].SourceRect = MobileHelper.ToUVRect(new Rect(719, 368, 261, 90), 1024.0f);
         GoAnimations[2].Size = new Vector2(replayHitbox.width, replayHitbox.height);
         GoAnimations[2].Start = new Vector2(replayHitbox.x, Screen.height);
         GoAnimations[2].Target = new Vector2(replayHitbox.x, replayHitbox.y);
         GoAnimations[2].startTimeDelay = 0.25f;
         GoAnimations[2].startMoveTimer = 0.25f;
 
-        GoAnimations[3].SourceRect = new Rect(716, 81, 272, 92).ToUVRect(1024.0f);
+        GoAnimations[3].SourceRect = MobileHelper.ToUVRect(new Rect(716, 81, 272, 92), 1024.0f);
         GoAnimations[3].Size = new Vector2(mainMenuHitbox.width, mainMenuHitbox.height);
         GoAnimations[3].Start = new Vector2(mainMenuHitbox.x, Screen.height);
         GoAnimations[3].Target = new Vector2(mainMenuHitbox.x, mainMenuHitbox.y);

@@ -148,3 +148,15 @@ public class MultiSpriteSheetAnimator : MonoBehaviour {
 		}	
 	}	
 }
+
+public struct Particle {
+	public int currentDelay;
+	public int currentLoop;
+	public Vector2 currentSprite;
+	public Vector2 drawPosition;
+	public Vector2 size;
+	public int h_flip;
+	public int v_flip;
+	public float h_offset;
+	public float v_offset;
+}

@@ -503,3 +503,17 @@ public class MainMenu : MonoBehaviour
 	}
 
 }
+
+public struct AnimatedRect
+{
+	public Rect SourceRect;
+	public Rect SourceRectWP7;
+	public Vector2 Size;
+	public Vector2 Start;
+	public Vector2 Target;
+	public Vector2 Current;
+	public float startTimeDelay;
+	public float startMoveTimer;
+	public float timeDelay;
+	public float moveTimer;
+}
