@@ -154,11 +154,12 @@ namespace UnityEngine
 		public static void DrawTexture(Rect screenRect, Texture2D texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder)
 		{
 			DrawTexture(screenRect, texture);
+			Host.drawn[Host.drawn.Count - 1] += " from " + sourceRect;
 		}
 
 		public static void DrawTexture(Rect screenRect, Texture2D texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Color color)
 		{
-			DrawTexture(screenRect, texture);
+			DrawTexture(screenRect, texture, sourceRect, leftBorder, rightBorder, topBorder, bottomBorder);
 		}
 	}
 
