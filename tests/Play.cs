@@ -63,7 +63,10 @@ public class Play : IDisposable
 	protected static void WalkToExit()
 	{
 		for (int i = 0; i < 40 && !Maze.NoMovementAllowed() && Cell != Exit; i++)
-			TapCell(Header.FindValidAIMove(Cell).x, Header.FindValidAIMove(Cell).y);
+		{
+			Vector2 next = Header.FindValidAIMove(Cell);
+			TapCell(next.x, next.y);
+		}
 		WaitWhile(() => Maze.IsTransitioning() || (Maze.IsPlaying() && Cell == Exit), 300);
 	}
 
