@@ -114,11 +114,13 @@ public class MazeData_Header : MonoBehaviour
 		
 		List<Vector2> way = new List<Vector2>();
 		Vector2 cell = new Vector2(3, maze_height-1);
+		Vector2 next = FindValidAIMove(cell);
 		way.Add(cell);
-		while (cell != FindValidAIMove(cell))
+		while (next != cell)
 		{
-			cell = FindValidAIMove(cell);
+			cell = next;
 			way.Add(cell);
+			next = FindValidAIMove(cell);
 		}
 		route = way.ToArray();
 	}

@@ -8,6 +8,11 @@ public class WarningTime : MonoBehaviour {
 	public	bool		showing = false;
 	
 	private float		fade = 0.5f;
+	private MazeManager	mazeManager;
+	
+	void Start () {
+		mazeManager = GetComponent<MazeManager>();
+	}
 	
 	public void go()
 	{
@@ -28,7 +33,6 @@ public class WarningTime : MonoBehaviour {
 	{
 		if(showing == true)
 		{
-			MazeManager mazeManager = GetComponent<MazeManager>();
 			float gray = 0.5f;
 			
 			Graphics.DrawTexture(new Rect(mazeManager.targetLeftX, 
