@@ -29,6 +29,37 @@ public class MazeTests : Play
 	}
 
 	[Fact]
+	public void TapsQueueAheadOfASlowPlayerAndATwoCellMoveTakesTheLastSlotItCan()
+	{
+		Host.LoadLevel("Maze");
+		TapCell(3, 9);
+		Player.moveSpeed = 90;					// a cell a second: the taps queue up
+		for (int i = 0; i < 9; i++)
+			TapCell(3, 8 + i % 2);
+		TapCell(4, 7);							// up, then right, with one slot left
+		Wait(400);
+		Assert.Equal(new Vector2(3, 7), Cell);
+	}
+
+	string PlayerSpriteRow() { string d = Host.drawn.Find(s => s.StartsWith("texture playerSheet")); return d.Substring(d.IndexOf(',', d.IndexOf(" from "))); }
+
+	[Fact]
+	public void AHeldTouchOffTheCellsOrAcrossACornerKeepsOneFacing()
+	{
+		Host.LoadLevel("Maze");
+		TapCell(3, 8);
+		TapCell(3, 9);
+		string south = PlayerSpriteRow();
+		Program.Touch(630, 950, 5);				// near no cell
+		Assert.Equal(south, PlayerSpriteRow());
+		TapCell(3, 8);
+		string north = PlayerSpriteRow();
+		Player.moveSpeed = 90;
+		Program.Touch(Header.xOffset + 2.5f * Header.myBoxSize, Header.yOffset + 7.5f * Header.myBoxSize, 5);	// up, then left
+		Assert.Equal(north, PlayerSpriteRow());
+	}
+
+	[Fact]
 	public void TutorialsShowTheirPopupsAndTheDoorWaitsForTheKey()
 	{
 		Host.LoadLevel("Maze");

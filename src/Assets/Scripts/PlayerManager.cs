@@ -117,6 +117,8 @@ public class PlayerManager : MonoBehaviour
     {
         touchLockLocation.x = -1; touchLockLocation.y = -1;
 
+        if (validTargets == moveTargetSize) { return; }
+
         if (validTargets == 0)
         {
             if (gridLocation.x != x || gridLocation.y != y)
@@ -284,7 +286,11 @@ public class PlayerManager : MonoBehaviour
 			{
                 touchLocation = GetTouchLocation(touchPosition,gridLocation);
 
-				if ( touchLocation.y < gridLocation.y )
+				if ( touchLocation.x == -1 )
+				{
+					// near no cell
+				}
+				else if ( touchLocation.y < gridLocation.y )
 				{
                     if (playerDir != "north")
                     {
@@ -304,8 +310,7 @@ public class PlayerManager : MonoBehaviour
                         playerDir = "south";
                     }
 				}
-
-				if ( touchLocation.x > gridLocation.x )
+				else if ( touchLocation.x > gridLocation.x )
 				{
                     if (playerDir != "east")
                     {
