@@ -99,7 +99,7 @@ public class ObstacleManager : MonoBehaviour
 		int lastPos = 0;
 		for (r = 0; r < mazeHeader.patrolPositionMax; r++) {
 			if (mazeHeader.patrolPositions [r].x >= 0 && mazeHeader.patrolPositions [r + 1].x >= 0) {
-				lastPos = r;
+				lastPos = r + 1;
 				CreatePatrolSegment ((int)mazeHeader.patrolPositions [r].x, (int)mazeHeader.patrolPositions [r].y, (int)mazeHeader.patrolPositions [r + 1].x, (int)mazeHeader.patrolPositions [r + 1].y);
 			} 
 		}
@@ -248,7 +248,7 @@ public class ObstacleManager : MonoBehaviour
 						offsetI = 1;
 					}
 					
-					if (patrolPath[patrolCurrentIndex] != patrolPath[patrolCurrentIndex + offsetI])
+					if (patrolPath[patrolCurrentIndex] != patrolPath[(patrolCurrentIndex + offsetI + patrolPathSize) % patrolPathSize])
 					{						
 						bool offsetX=false;
 						bool offsetY=false;

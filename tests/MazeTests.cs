@@ -172,6 +172,20 @@ public class MazeTests : Play
 	}
 
 	[Fact]
+	public void ALoopingPatrolClosesItsLoopFromTheLastWaypointAndGoesRound()
+	{
+		Host.LoadLevel("Maze");
+		TapCell(3, 9);
+		Header.patrolStyle = MazeData_Header.PatrolStyle.LOOPING;
+		Obstacles.NextMaze(true, 0, 4, false);
+		string closing = "texture patrolTrail " + (Header.xOffset + 2 * Header.myBoxSize) + "," + (Header.yOffset + 2 * Header.myBoxSize) + " ";	// (3,2) back to (1,2)
+		WaitWhile(() => Drawn(closing) == 0, 300);
+		Assert.Equal(1, Drawn(closing));
+		Wait(60);
+		Assert.True(Drawn("texture patrolTrail") > 0);
+	}
+
+	[Fact]
 	public void TheClockWarnsThenEndsTheGameWhichSubmitsTheScore()
 	{
 		PassTutorials();
