@@ -317,7 +317,7 @@ public class MazeManager : MonoBehaviour
 			wt.showing = false;
 			preSeconds = sec;
 		}
-		if (sec == 0 && hun == 0)
+		if (min == 0 && sec == 0 && hun == 0)
 			wt.done();
 			
 		return ret;

@@ -69,7 +69,7 @@ public class RisingTextAndSimbols : MonoBehaviour {
 	void OnGUI()
 	{
 		float col = 0.5f;
-		if(showing == true)
+		if(showing == true && Event.current.type.Equals(EventType.Repaint))
 		{
 			if(type == 0)
 			{

@@ -156,6 +156,7 @@ public class SpriteSheetAnimator : MonoBehaviour {
 	public void changeAnimation(params int[] num)
 	{
 		currentLoop = num[0];
+		nextLoop = 0;
 		if(num.Length > 1)
 		{
 			nextLoop = num[1];

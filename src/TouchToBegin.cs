@@ -59,7 +59,7 @@ public class TouchToBegin : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		if(mazeManager.IsPaused() || mazeManager.IsRecapped())
+		if(mazeManager.IsPaused() || mazeManager.IsRecapped() || !Event.current.type.Equals(EventType.Repaint))
 		{
 			return;
 		}

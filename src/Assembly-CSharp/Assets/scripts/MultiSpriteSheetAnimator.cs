@@ -77,6 +77,9 @@ public class MultiSpriteSheetAnimator : MonoBehaviour {
 	
 	void OnGUI()
 	{
+		if (!Event.current.type.Equals(EventType.Repaint))
+			return;
+		
 		float transitionOffset = 0;
 		if (mazeManager != null && mazeManager.IsTransitioning())
 		{

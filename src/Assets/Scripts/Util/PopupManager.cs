@@ -75,6 +75,7 @@ public class PopupManager : MonoBehaviour
     {
         if (mazeManager == null) { return; }
         if (mazeManager.IsPlaying() == false && mazeManager.IsWaiting() == false) { return; }
+        if (!Event.current.type.Equals(EventType.Repaint)) { return; }
 
         for (int i = 0; i < showing.Length; i++)
         {
