@@ -24,8 +24,8 @@ public class ObstacleManager : MonoBehaviour
 	private PlayerManager playerManager;
 	private TrailManager trailManager;
 	private MultiSpriteSheetAnimator doorOpener;
-	private Obstacles[] cO;
-	private Obstacles[] pO;
+	private Obstacles[] currentObstacles;
+	private Obstacles[] previousObstacles;
 	private SpriteSheetAnimator sa;
 	private string thugDir;
 	private RisingTextAndSimbols rtsKey;
@@ -165,11 +165,11 @@ public class ObstacleManager : MonoBehaviour
 			popupManager = go.GetComponent<PopupManager>();
 		}
 
-		cO = new Obstacles[maxObstacles];
+		currentObstacles = new Obstacles[maxObstacles];
 		
-		for (int r = 0; r < cO.Length; r++)
+		for (int r = 0; r < currentObstacles.Length; r++)
 		{
-			cO[r].type = TrapType.NONE;
+			currentObstacles[r].type = TrapType.NONE;
 		}
 
 	}
@@ -180,9 +180,9 @@ public class ObstacleManager : MonoBehaviour
 		if (mazeManager.IsTransitioning())
 			return;
 		
-		for (int i=0; i<cO.Length; i++)
+		for (int i=0; i<currentObstacles.Length; i++)
 		{
-			if (cO[i].type == TrapType.KEY)
+			if (currentObstacles[i].type == TrapType.KEY)
 			{
 				saKey.AnimateMe();
 			}
@@ -193,23 +193,23 @@ public class ObstacleManager : MonoBehaviour
 			return;
 		
 		int r;
-		Vector2 t;
+		Vector2 targetLocation;
 		Vector2 offset;
-		for (r=0; r<cO.Length; r++)
+		for (r=0; r<currentObstacles.Length; r++)
 		{
-			if (cO[r].type == TrapType.PATROL)
+			if (currentObstacles[r].type == TrapType.PATROL)
 			{
 				sa.AnimateMe();
 								
-				t = new Vector2(mazeHeader.xOffset + cO[r].targetGridLocation.x * mazeHeader.myBoxSize + 1, mazeHeader.yOffset + cO[r].targetGridLocation.y * mazeHeader.myBoxSize + 1);
+				targetLocation = new Vector2(mazeHeader.xOffset + currentObstacles[r].targetGridLocation.x * mazeHeader.myBoxSize + 1, mazeHeader.yOffset + currentObstacles[r].targetGridLocation.y * mazeHeader.myBoxSize + 1);
 								
-				offset = t - cO[r].drawLocation;
+				offset = targetLocation - currentObstacles[r].drawLocation;
 				
 				float distanceToTravel = Time.deltaTime * patrolSpeed * mazeHeader.myBoxSize;
 				
 				if (offset.magnitude < distanceToTravel)
 				{
-					cO[r].gridLocation = cO[r].targetGridLocation;
+					currentObstacles[r].gridLocation = currentObstacles[r].targetGridLocation;
 					
 					if (patrolReversed == false)
 					{
@@ -274,22 +274,22 @@ public class ObstacleManager : MonoBehaviour
 								offsetX = true;	
 						}
 						
-                        trailManager.AddTrailData(cO[r].targetGridLocation, cO[r].targetGridLocation,  TrailStyles.Patrol, direction, offsetX, offsetY, 0, patrolSpeed);
+                        trailManager.AddTrailData(currentObstacles[r].targetGridLocation, currentObstacles[r].targetGridLocation,  TrailStyles.Patrol, direction, offsetX, offsetY, 0, patrolSpeed);
 					
 						previousGridLocationII = previousGridLocation;
 						previousGridLocation = patrolPath[patrolCurrentIndex];
 					}
 					
-					cO[r].targetGridLocation = patrolPath[patrolCurrentIndex];
+					currentObstacles[r].targetGridLocation = patrolPath[patrolCurrentIndex];
 					
-					if (cO[r].targetGridLocation.x > cO[r].gridLocation.x && thugDir != "east")
+					if (currentObstacles[r].targetGridLocation.x > currentObstacles[r].gridLocation.x && thugDir != "east")
 					{
 						//set animation direction
 						sa.changeAnimation(new int[] {2});
 						sa.flipHorizontal(true);
 						thugDir = "east";
 					}
-					else if (cO[r].targetGridLocation.x < cO[r].gridLocation.x && thugDir != "west")
+					else if (currentObstacles[r].targetGridLocation.x < currentObstacles[r].gridLocation.x && thugDir != "west")
 					{
 						//set animation direction
 						sa.changeAnimation(new int[] {2});
@@ -297,13 +297,13 @@ public class ObstacleManager : MonoBehaviour
 						thugDir = "west";
 					}				
 					// y is flipped
-					else if (cO[r].targetGridLocation.y < cO[r].gridLocation.y && thugDir != "north")
+					else if (currentObstacles[r].targetGridLocation.y < currentObstacles[r].gridLocation.y && thugDir != "north")
 					{
 						//set animation direction
 						sa.changeAnimation(new int[] {0});
 						thugDir = "north";
 					}
-					else if (cO[r].targetGridLocation.y > cO[r].gridLocation.y && thugDir != "south")
+					else if (currentObstacles[r].targetGridLocation.y > currentObstacles[r].gridLocation.y && thugDir != "south")
 					{
 						//set animation direction
 						sa.changeAnimation(new int[] {1});
@@ -321,19 +321,19 @@ public class ObstacleManager : MonoBehaviour
 					
 					offset = Vector2.Scale(offset,tempScale);
 			
-					cO[r].drawLocation += offset;
+					currentObstacles[r].drawLocation += offset;
 				}
 				
 				// check for player-patrol collision
 				Vector2 playerLoc = playerManager.GetDrawLocation();
-				if (Vector2.Distance(playerLoc,cO[r].drawLocation) < mazeHeader.myBoxSize * 0.6f)
+				if (Vector2.Distance(playerLoc,currentObstacles[r].drawLocation) < mazeHeader.myBoxSize * 0.6f)
 				{
 					if (MobileHelper.FXEnabled()) {
 						audio.PlayOneShot(sound_patrol_caught);
 					}
 					
 					playerManager.PatrolCaughtPlayer();	
-					rtsTrap.go(cO[r].drawLocation.x, cO[r].drawLocation.y, mazeHeader.myBoxSize);
+					rtsTrap.go(currentObstacles[r].drawLocation.x, currentObstacles[r].drawLocation.y, mazeHeader.myBoxSize);
 		
 				}				
 
@@ -349,18 +349,18 @@ public class ObstacleManager : MonoBehaviour
 		} else if (!mazeManager.IsPlaying() && !mazeManager.IsWaiting() && !mazeManager.IsRecapReady()) {
 			return;
 		}
-		for (int i = 0; i < cO.Length; i++) {
+		for (int i = 0; i < currentObstacles.Length; i++) {
 			
-			drawMe(cO[i].type, cO[i].drawLocation);
+			drawMe(currentObstacles[i].type, currentObstacles[i].drawLocation);
 		}
 		
 		screenDif = 0;
 		
 		if (mazeManager.IsTransitioning()) {
-			if (pO != null) {
-				for (int i = 0; i < pO.Length; i++) {
+			if (previousObstacles != null) {
+				for (int i = 0; i < previousObstacles.Length; i++) {
 					
-					drawMe(pO[i].type, pO[i].drawLocation);
+					drawMe(previousObstacles[i].type, previousObstacles[i].drawLocation);
 				}
 			}
 		}
@@ -400,13 +400,13 @@ public class ObstacleManager : MonoBehaviour
 			mazeHeader = mazeManager.NextMaze.GetComponent<MazeData_Header>();
 		}
 
-		pO = cO;
+		previousObstacles = currentObstacles;
 		
-		cO = new Obstacles[maxObstacles];
+		currentObstacles = new Obstacles[maxObstacles];
 		
-		for (int i=0; i<cO.Length; i++)
+		for (int i=0; i<currentObstacles.Length; i++)
 		{
-			cO[i].type = TrapType.NONE;
+			currentObstacles[i].type = TrapType.NONE;
 		}
 		
 		if (sets == 0) {
@@ -453,18 +453,18 @@ public class ObstacleManager : MonoBehaviour
 	
 	public void AddRandomObstacles(Vector2[] source, int number, TrapType type)
 	{
-		int ii = 0;
+		int usedCount = 0;
 		
 		for (int i=0; i<source.Length; i++)
 		{
 			if (source[i].x >= 0)
-				ii++;
+				usedCount++;
 		}
 		
-		if (ii == 0)
+		if (usedCount == 0)
 			return;
 		
-		int[] usedEntry = new int[ii];
+		int[] usedEntry = new int[usedCount];
 		
 		for (int i=0; i<usedEntry.Length; i++)
 			usedEntry[i] = i+0;
@@ -478,8 +478,8 @@ public class ObstacleManager : MonoBehaviour
 			usedEntry[r] = h;
 		}
 		
-		if (number > ii)
-			number = ii;
+		if (number > usedCount)
+			number = usedCount;
 		
 		for (int i=0; i<number; i++)
 		{
@@ -491,16 +491,16 @@ public class ObstacleManager : MonoBehaviour
 	{
 		int slot = 0;
 		
-		for (int z=0; z<cO.Length; z++)
+		for (int z=0; z<currentObstacles.Length; z++)
 		{
-			if (cO[z].type == TrapType.NONE)
+			if (currentObstacles[z].type == TrapType.NONE)
 			{
 				slot = z;
 				break;
 			}
 		}
 		
-		cO[slot].type = type;
+		currentObstacles[slot].type = type;
 		
 		if (type == TrapType.PATROL) {
 			
@@ -581,33 +581,33 @@ public class ObstacleManager : MonoBehaviour
 				thugDir = "south";
 			}
 			
-			cO[slot].gridLocation = patrolPath[patrolCurrentIndex];
-			cO[slot].targetGridLocation = patrolPath[patrolCurrentIndex];
+			currentObstacles[slot].gridLocation = patrolPath[patrolCurrentIndex];
+			currentObstacles[slot].targetGridLocation = patrolPath[patrolCurrentIndex];
 			
 			
 		} else {
-			cO[slot].gridLocation = location;
+			currentObstacles[slot].gridLocation = location;
 		}
 		
-		Vector2 n2 = new Vector2(0,0);
-		n2.x = mazeHeader.xOffset + cO[slot].gridLocation.x * mazeHeader.myBoxSize + 1;
+		Vector2 drawLocation = new Vector2(0,0);
+		drawLocation.x = mazeHeader.xOffset + currentObstacles[slot].gridLocation.x * mazeHeader.myBoxSize + 1;
 		
-		n2.y = mazeHeader.yOffset + cO[slot].gridLocation.y * mazeHeader.myBoxSize + 1;
+		drawLocation.y = mazeHeader.yOffset + currentObstacles[slot].gridLocation.y * mazeHeader.myBoxSize + 1;
 		
-		cO[slot].drawLocation = n2;
+		currentObstacles[slot].drawLocation = drawLocation;
 	}
 	
 	public bool CheckBearTrap (Vector2 space)
 	{
-		for (int i=0; i<cO.Length; i++)
+		for (int i=0; i<currentObstacles.Length; i++)
 		{
-			if (cO[i].type == TrapType.TRAP)
+			if (currentObstacles[i].type == TrapType.TRAP)
 			{
-				if (space == cO[i].gridLocation) {
-					rtsTrap.go( cO[i].drawLocation.x, cO[i].drawLocation.y, mazeHeader.myBoxSize);
+				if (space == currentObstacles[i].gridLocation) {
+					rtsTrap.go( currentObstacles[i].drawLocation.x, currentObstacles[i].drawLocation.y, mazeHeader.myBoxSize);
 					
-					cO[i].gridLocation.x = -1;
-					cO[i].drawLocation.x = -1;
+					currentObstacles[i].gridLocation.x = -1;
+					currentObstacles[i].drawLocation.x = -1;
 					
 					
 					if (MobileHelper.FXEnabled()) {
@@ -625,15 +625,15 @@ public class ObstacleManager : MonoBehaviour
 	
 	public bool CheckKey (Vector2 space)
 	{
-		for (int i=0; i<cO.Length; i++)
+		for (int i=0; i<currentObstacles.Length; i++)
 		{
-			if (cO[i].type == TrapType.KEY)
+			if (currentObstacles[i].type == TrapType.KEY)
 			{
-				if (space == cO[i].gridLocation) {
-					rtsKey.go( cO[i].drawLocation.x, cO[i].drawLocation.y, mazeHeader.myBoxSize);
+				if (space == currentObstacles[i].gridLocation) {
+					rtsKey.go( currentObstacles[i].drawLocation.x, currentObstacles[i].drawLocation.y, mazeHeader.myBoxSize);
 					
-					cO[i].gridLocation.x = -1;
-					cO[i].drawLocation.x = -1;
+					currentObstacles[i].gridLocation.x = -1;
+					currentObstacles[i].drawLocation.x = -1;
 					
 					if (MobileHelper.FXEnabled()) {
 						audio.PlayOneShot(sound_key_grabbed);
@@ -649,11 +649,11 @@ public class ObstacleManager : MonoBehaviour
 	
 	public bool CheckDoor (Vector2 space)
 	{
-		for (int i=0; i<cO.Length; i++)
+		for (int i=0; i<currentObstacles.Length; i++)
 		{
-			if (cO[i].type == TrapType.DOOR)
+			if (currentObstacles[i].type == TrapType.DOOR)
 			{
-				if (space == cO[i].gridLocation) {												
+				if (space == currentObstacles[i].gridLocation) {												
 					return true;
 				}
 			}
@@ -664,13 +664,13 @@ public class ObstacleManager : MonoBehaviour
 	
 	public void UnlockDoor (Vector2 space)
 	{
-		for (int i=0; i<cO.Length; i++)
+		for (int i=0; i<currentObstacles.Length; i++)
 		{
-			if (cO[i].type == TrapType.DOOR)
+			if (currentObstacles[i].type == TrapType.DOOR)
 			{
-				if (space == cO[i].gridLocation) {
-					cO[i].gridLocation.x = -1;
-					cO[i].drawLocation.x = -1;					
+				if (space == currentObstacles[i].gridLocation) {
+					currentObstacles[i].gridLocation.x = -1;
+					currentObstacles[i].drawLocation.x = -1;					
 					return;
 				}					
 			}
@@ -681,14 +681,14 @@ public class ObstacleManager : MonoBehaviour
 	
 	public void ForceUnlockDoor ()
 	{
-		for (int i=0; i<cO.Length; i++)
+		for (int i=0; i<currentObstacles.Length; i++)
 		{
-			if (cO[i].type == TrapType.DOOR)
+			if (currentObstacles[i].type == TrapType.DOOR)
 			{
-				doorOpener.poof(cO[i].drawLocation.x, cO[i].drawLocation.y, mazeHeader.myBoxSize - 2, mazeHeader.myBoxSize - 2, 0, false, false);
+				doorOpener.poof(currentObstacles[i].drawLocation.x, currentObstacles[i].drawLocation.y, mazeHeader.myBoxSize - 2, mazeHeader.myBoxSize - 2, 0, false, false);
 				popupManager.tutDown(2);
-				cO[i].gridLocation.x = -1;
-				cO[i].drawLocation.x = -1;	
+				currentObstacles[i].gridLocation.x = -1;
+				currentObstacles[i].drawLocation.x = -1;	
 				return;
 				
 			}

@@ -127,34 +127,34 @@ public class PrisonerManager : MonoBehaviour {
 			
 			prisoners[currentTargetIndex].drawLocation.x = ((mazeHeader.xOffset + (prisoners[currentTargetIndex].gridLocation.x * mazeHeader.myBoxSize))+1);
 			prisoners[currentTargetIndex].drawLocation.y = ((mazeHeader.yOffset + (prisoners[currentTargetIndex].gridLocation.y * mazeHeader.myBoxSize))+1);
-			Vector2 newTest = mazeHeader.FindValidAIMove(prisoners[currentTargetIndex].gridLocation);
+			Vector2 firstTarget = mazeHeader.FindValidAIMove(prisoners[currentTargetIndex].gridLocation);
 			
-			mazeManager.CreateTrailTowardsStart(	(int)newTest.x, 
-													(int)newTest.y,
+			mazeManager.CreateTrailTowardsStart(	(int)firstTarget.x, 
+													(int)firstTarget.y,
 													(int)prisoners[currentTargetIndex].gridLocation.x,
 													(int)prisoners[currentTargetIndex].gridLocation.y,
 													20, 
 													prisoners[currentTargetIndex].runSpeed );
 			
-			if(newTest.y < prisoners[currentTargetIndex].gridLocation.y)
+			if(firstTarget.y < prisoners[currentTargetIndex].gridLocation.y)
 			{
 				s.changeAnimation(0);
 				spriteDir = "north";
 			}
-			else if(newTest.y > prisoners[currentTargetIndex].gridLocation.y)
+			else if(firstTarget.y > prisoners[currentTargetIndex].gridLocation.y)
 			{
 				s.changeAnimation(1);
 				spriteDir = "south";
 			}
 
 			
-			if(newTest.x > prisoners[currentTargetIndex].gridLocation.x )
+			if(firstTarget.x > prisoners[currentTargetIndex].gridLocation.x )
 			{
 				s.changeAnimation(2);
 				s.flipHorizontal(true);
 				spriteDir = "east";
 			}
-			else if(newTest.x < prisoners[currentTargetIndex].gridLocation.x)
+			else if(firstTarget.x < prisoners[currentTargetIndex].gridLocation.x)
 			{
 				s.changeAnimation(2);
 				s.flipHorizontal(false);
@@ -286,9 +286,9 @@ public class PrisonerManager : MonoBehaviour {
 			}
 			else
 			{
-				Vector2 movmentValue = new Vector2(movement,movement);
+				Vector2 movementValue = new Vector2(movement,movement);
 				diff.Normalize();
-				diff = Vector2.Scale(diff,movmentValue);
+				diff = Vector2.Scale(diff,movementValue);
 				prisoners[currentTargetIndex].drawLocation += diff;
 				CheckForCapture();
 			}

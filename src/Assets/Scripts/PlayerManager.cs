@@ -160,14 +160,14 @@ public class PlayerManager : MonoBehaviour
         bool exactMatch = false;
         bool noGuessMatch = false;
 
-        int max_x = Mathf.Max((int)currentGrid.x - 3, 0);
-        int min_x = Mathf.Min((int)currentGrid.x + 3, mazeHeader.maze_width);
-        int max_y = Mathf.Max((int)currentGrid.y - 3, 0);
-        int min_y = Mathf.Min((int)currentGrid.y + 3, mazeHeader.maze_height);
+        int min_x = Mathf.Max((int)currentGrid.x - 3, 0);
+        int max_x = Mathf.Min((int)currentGrid.x + 3, mazeHeader.maze_width);
+        int min_y = Mathf.Max((int)currentGrid.y - 3, 0);
+        int max_y = Mathf.Min((int)currentGrid.y + 3, mazeHeader.maze_height);
 
-        for (int i = max_x; i < min_x; i++)
+        for (int i = min_x; i < max_x; i++)
         {
-            for (int j = max_y; j < min_y; j++)
+            for (int j = min_y; j < max_y; j++)
             {
                 if (mazeHeader.IsDeadSpace(i, j))
                 {
@@ -181,9 +181,9 @@ public class PlayerManager : MonoBehaviour
                 Rect boxRect = new Rect(mazeHeader.xOffset + i * mazeHeader.myBoxSize, mazeHeader.yOffset + j * mazeHeader.myBoxSize, mazeHeader.myBoxSize, mazeHeader.myBoxSize);
                 Rect tapRect = new Rect(mazeHeader.xOffset + i * mazeHeader.myBoxSize - borderSize, mazeHeader.yOffset + j * mazeHeader.myBoxSize - borderSize, mazeHeader.myBoxSize + (2 * borderSize), mazeHeader.myBoxSize + (2 * borderSize));
 
-                bool truceCheck = boxRect.Contains(screen);
+                bool boxCheck = boxRect.Contains(screen);
                 bool tapCheck = tapRect.Contains(screen);
-                if (truceCheck && tapCheck)
+                if (boxCheck && tapCheck)
                 {
                     exactLocation.x = i;
                     exactLocation.y = j;
@@ -197,7 +197,7 @@ public class PlayerManager : MonoBehaviour
                     goodGuesses[goodGuessesLength].w = boxRect.y + (boxRect.height / 2f);
                     goodGuessesLength++;
                 }
-                else if (truceCheck)
+                else if (boxCheck)
                 {
                     noGuess.x = i;
                     noGuess.y = j;
