@@ -736,7 +736,7 @@ public class MazeManager : MonoBehaviour
 	
 	public int GetLevelNumber()
 	{
-		return ((int)setsCompleted)+1;
+		return setsCompleted+1;
 	}
 	
 	public void CreateTrailTowardsStart(int tx, int ty, int x, int y, int length, float speed)

@@ -467,7 +467,7 @@ public class ObstacleManager : MonoBehaviour
 		int[] usedEntry = new int[usedCount];
 		
 		for (int i=0; i<usedEntry.Length; i++)
-			usedEntry[i] = i+0;
+			usedEntry[i] = i;
 		
 		for (int i=0; i<usedEntry.Length; i++)
 		{

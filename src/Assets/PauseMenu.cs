@@ -30,7 +30,7 @@ public class PauseMenu : MonoBehaviour {
 	public void Awake()
     {
 		// Find the maze manager.
-		GameObject tempObject = (GameObject)GameObject.Find( "MazeManager" );
+		GameObject tempObject = GameObject.Find( "MazeManager" );
 		if (tempObject != null)
 		{
 				mazeManager = tempObject.GetComponent<MazeManager>();

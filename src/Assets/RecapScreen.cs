@@ -36,7 +36,7 @@ public class RecapScreen : MonoBehaviour {
 	public void Awake()
     {
 		// Find the maze manager.
-		GameObject tempObject = (GameObject)GameObject.Find( "MazeManager" );
+		GameObject tempObject = GameObject.Find( "MazeManager" );
 		if (tempObject != null)
 		{
 				mazeManager = tempObject.GetComponent<MazeManager>();
@@ -57,10 +57,10 @@ public class RecapScreen : MonoBehaviour {
 		continueHitbox.width = screenWidth * 0.425f;
 		continueHitbox.height = screenHeight * 0.09f;
 		
-		recapTextRect.x = (float)(screenStart);
+		recapTextRect.x = screenStart;
 		recapTextRect.y = screenHeight * 0.792f;
-		recapTextRect.width = (float)(screenWidth/2);
-		recapTextRect.height = (float)(screenHeight/24*3);
+		recapTextRect.width = screenWidth/2;
+		recapTextRect.height = screenHeight/24*3;
 		
 		GoAnimationsLeft = new AnimatedRect[4];
 		
