@@ -233,7 +233,7 @@ public class MazeManager : MonoBehaviour
 			popupManager.tutDown(4);
 			popupManager.tutDown(5);
 			popupManager.tutDown(6);
-			if (mazeIndex > 1)
+			if (mazeIndex > (int)LevelIndexes.TutorialEndIndex)
 			{
 					mazeTimer -= Time.deltaTime;
 					if (mazeTimer <= 0)

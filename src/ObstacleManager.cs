@@ -256,15 +256,15 @@ public class ObstacleManager : MonoBehaviour
 						
 						if (previousGridLocation.x != previousGridLocationII.x && previousGridLocation.x != patrolPath[patrolCurrentIndex].x)
 						{
-							direction=2;
+							direction=(int)TrailStyles.Rightangle;
 						}
 						else if (previousGridLocation.y != previousGridLocationII.y && previousGridLocation.y != patrolPath[patrolCurrentIndex].y)
 						{
-							direction=3;
+							direction=(int)TrailStyles.Corner;
 						}
 						else
 						{
-							direction=1;
+							direction=(int)TrailStyles.Straight;
 							
 							// IF moving left and current left of previous -> offset trail to avoid lines
 							
@@ -524,15 +524,15 @@ public class ObstacleManager : MonoBehaviour
 				
 				if (previousGridLocation.x != previousGridLocationII.x && previousGridLocation.x != patrolPath[patrolCurrentIndex].x)
 				{
-					direction=2;
+					direction=(int)TrailStyles.Rightangle;
 				}
 				else if (previousGridLocation.y != previousGridLocationII.y && previousGridLocation.y != patrolPath[patrolCurrentIndex].y)
 				{
-					direction=3;
+					direction=(int)TrailStyles.Corner;
 				}
 				else
 				{
-					direction=1;
+					direction=(int)TrailStyles.Straight;
 					
 					// IF moving left and current left of previous -> offset trail to avoid lines
 					

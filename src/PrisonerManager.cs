@@ -307,16 +307,16 @@ public class PrisonerManager : MonoBehaviour {
 		if(prisoners[currentTargetIndex].gridLocation.x != prisoners[currentTargetIndex].targetGridLocation.x &&
 		   prisoners[currentTargetIndex].gridLocation.x != previousGridLocation.x)
 		{
-			spriteNum = 2;
+			spriteNum = (int)TrailStyles.Rightangle;
 		}
 		else if(prisoners[currentTargetIndex].gridLocation.y != prisoners[currentTargetIndex].targetGridLocation.y &&
 				prisoners[currentTargetIndex].gridLocation.y != previousGridLocation.y)
 		{
-			spriteNum = 3;
+			spriteNum = (int)TrailStyles.Corner;
 		}
 		else
 		{
-			spriteNum = 1;
+			spriteNum = (int)TrailStyles.Straight;
 			if(previousGridLocation.y < prisoners[currentTargetIndex].gridLocation.y ||
 				prisoners[currentTargetIndex].gridLocation.y > prisoners[currentTargetIndex].targetGridLocation.y)
 			{

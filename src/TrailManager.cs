@@ -75,12 +75,12 @@ public class TrailManager : MonoBehaviour {
 		td.h_offset = ((spriteNum-1) * uv_size.x);
 		td.v_offset = ((spriteNum/2) - 1 ) * uv_size.y;
 		
-		if(spriteNum == 1)
+		if(spriteNum == (int)TrailStyles.Straight)
 		{
 			td.v_offset = 0;
 			td.h_offset = 0;
 		}
-		else if(spriteNum == 2)
+		else if(spriteNum == (int)TrailStyles.Rightangle)
 		{
 			td.v_offset = 0;
 			td.h_offset = uv_size.x;
@@ -242,7 +242,7 @@ public class TrailManager : MonoBehaviour {
 	}
 }
 
-// The shapes are the sprite numbers that the callers pass as 1, 2 and 3.
+// The shapes are the trail sheet's sprite numbers 1, 2 and 3.
 public enum TrailStyles
 {
 	Straight	= 1,

@@ -472,15 +472,15 @@ public class PlayerManager : MonoBehaviour
 
                     if (previousGridLocation.x != previousGridLocationII.x && previousGridLocation.x != moveTargets[0].x)
                     {
-                        direction = 2;
+                        direction = (int)TrailStyles.Rightangle;
                     }
                     else if (previousGridLocation.y != moveTargets[0].y && previousGridLocation.y != previousGridLocationII.y)
                     {
-                        direction = 3;
+                        direction = (int)TrailStyles.Corner;
                     }
                     else
                     {
-                        direction = 1;
+                        direction = (int)TrailStyles.Straight;
 
                         if (previousGridLocationII.y < previousGridLocation.y || previousGridLocation.y > moveTargets[0].y)
                         {
